@@ -68,25 +68,27 @@ public class Host
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    // UI under a root Canvas is laid out in screen pixels around the screen's centre; the rest is
-    // in the world, seen through the main camera.
-    static Vector3? ScreenPoint(GameObject go)
+    // UI under a root Canvas is laid out in pixels around the screen's centre, for screens up to
+    // 19.5:9 (the score sits at x 1025); the rest is in the world, seen through the main camera.
+    const float CanvasHalfWidth = 1170;
+
+    static bool OnScreen(GameObject go)
     {
-        Transform root = go.transform;
-        while (root.parent != null) root = root.parent;
+        Transform root = Root(go.transform);
         if (root.GetComponent<Canvas>() != null)
         {
             Vector3 d = go.transform.position - root.position;
-            return new Vector3(d.x + Screen.width / 2f, d.y + Screen.height / 2f, 0);
+            return Mathf.Abs(d.x) <= CanvasHalfWidth && Mathf.Abs(d.y) <= Screen.height / 2f;
         }
-        return Camera.main ? Camera.main.WorldToScreenPoint(go.transform.position) : null;
+        Vector3 p = Camera.main ? Camera.main.WorldToScreenPoint(go.transform.position) : new Vector3(-1, -1, 0);
+        return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
     }
 
-    static bool OnScreen(GameObject go) =>
-        ScreenPoint(go) is Vector3 p && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+    static List<T> Visible<T>() where T : Component =>
+        Engine.Objects.Where(o => o.activeInHierarchy && OnScreen(o)).Select(o => o.GetComponent<T>())
+            .Where(c => c != null && (!(c is Behaviour b) || b.enabled)).ToList();
 
-    static List<T> Visible<T>() where T : Behaviour =>
-        Engine.Objects.Where(o => o.activeInHierarchy && OnScreen(o)).Select(o => o.GetComponent<T>()).Where(c => c != null && c.enabled).ToList();
+    static Transform Root(Transform t) => t.parent == null ? t : Root(t.parent);
 
     static IEnumerable<GameObject> Below(GameObject go) =>
         Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).gameObject)
@@ -133,6 +135,11 @@ public class Host
         var pictures = Visible<Image>().Where(i => !InButton(i.gameObject)).Select(i =>
             i.name + (i.transform.localScale.x != 1 ? $" x{i.transform.localScale.x:F2}" : "") + (i.color.a < 1 ? $" alpha {i.color.a:F2}" : "")).ToList();
         if (pictures.Count > 0) screen.WriteLine("  pictures: " + string.Join(", ", pictures));
+        var sprites = Visible<SpriteRenderer>().Where(r => r.color.a > 0.05f && Root(r.transform).tag != "Player")
+            .GroupBy(r => r.name).Select(g => $"{g.Key} ({g.First().transform.position.x:F0}, {g.First().transform.position.y:F0})"
+                + (g.Count() > 1 ? $" x{g.Count()}" : "")).ToList();
+        for (int i = 0; i < sprites.Count; i += 8)
+            screen.WriteLine("  sprites: " + string.Join(", ", sprites.Skip(i).Take(8)));
         GameObject ball = GameObject.FindGameObjectWithTag("Player");
         if (ball)
         {

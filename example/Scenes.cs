@@ -40,7 +40,7 @@ public static partial class Scenes
 
     static GameObject Canvas()
     {
-        var ui = Obj("UI");
+        var ui = Obj("UI", null, Screen.width / 2f, Screen.height / 2f);
         ui.AddComponent<Canvas>();
         return ui;
     }
