@@ -57,13 +57,13 @@ public static partial class Scenes
     }
 
     // The flags and the height mark hold a Canvas whose children 0 and 1 are texts.
-    static GameObject Flag(string name, float x, float y)
+    static GameObject Flag(string name, float x, float y, string first, string second)
     {
         var flag = Decor(name, null, x, y, 10);
         var canvas = Obj("Canvas", flag, 0, 1);
         canvas.AddComponent<Canvas>();
-        Label("Name", canvas);
-        Label("Score", canvas, "", 0, -0.5f);
+        Label(first, canvas);
+        Label(second, canvas, "", 0, -0.5f);
         return flag;
     }
 
@@ -109,26 +109,26 @@ public static partial class Scenes
         c.gameOverKulis = Obj("gameOverKulis", ui, -960, -540);
         c.gameOverKulis.transform.localRotation = Quaternion.Euler(0, 0, -180);
         c.youEarned = Obj("youEarned", c.gameOverKulis, 960, 740);
-        Label("Text", c.youEarned);
+        Label("youEarnedText", c.youEarned);
         c.yourScore = Label("yourScore", c.gameOverKulis, "", 960, 660).gameObject;
         c.congratsNewRecord = Obj("congratsNewRecord", c.gameOverKulis, 960, 860);
-        Label("Text", c.congratsNewRecord);
+        Label("newRecordText", c.congratsNewRecord);
         c.doubleButton = Button("doubleButton", c.gameOverKulis, c.iWantAdToDouble, "", 760, 480);
         c.continueButton = Button("continueButton", c.gameOverKulis, null, "", 1160, 480);
         c.restartButton = Button("restartButton", c.gameOverKulis, c.Restart, null, 860, 340);
         c.homeButton = Button("homeButton", c.gameOverKulis, c.Home, null, 1060, 340);
 
-        c.highscoreFlag = Flag("highscoreFlag", 1000, -84);
-        c.worldHighscoreFlag = Flag("worldHighscoreFlag", 1000, -80);
+        c.highscoreFlag = Flag("highscoreFlag", 1000, -84, "recordName", "recordScore");
+        c.worldHighscoreFlag = Flag("worldHighscoreFlag", 1000, -80, "worldName", "worldScore");
         c.yourRecord_YOUR = Obj("YOUR", c.highscoreFlag);
-        Label("Text", c.yourRecord_YOUR);
+        Label("yourRecord_YOURText", c.yourRecord_YOUR);
         c.yourRecord_RECORD = Obj("RECORD", c.highscoreFlag);
-        Label("Text", c.yourRecord_RECORD);
+        Label("yourRecord_RECORDText", c.yourRecord_RECORD);
         c.worldRecord_WORLD = Obj("WORLD", c.worldHighscoreFlag);
-        Label("Text", c.worldRecord_WORLD);
+        Label("worldRecord_WORLDText", c.worldRecord_WORLD);
         c.worldRecord_RECORD = Obj("RECORD", c.worldHighscoreFlag);
-        Label("Text", c.worldRecord_RECORD);
-        c.heightMark = Flag("heightMark", 0, 94);
+        Label("worldRecord_RECORDText", c.worldRecord_RECORD);
+        c.heightMark = Flag("heightMark", 0, 94, "height", "unused");
 
         c.LeftWall = Body("LeftWall", null, -200, 0, 20, 650, "SafeWall");
         c.RightWall = Body("RightWall", null, 200, 0, 20, 650, "SafeWall");
