@@ -166,12 +166,20 @@ public class ChallengeTests
     }
 
     [Fact]
-    public void ALongRunGoesOnWithoutErrors()
+    public void ALongRunGoesOnWithoutErrorsAndObstaclesComeCloserTogether()
     {
         using var game = Challenge();
         Game.Ball.GetComponent<Collider2D>().enabled = false;
-        for (int i = 0; i < 600; i++) Scroll(game, 20);
-        Assert.Equal(12000, int.Parse(Score) - Engine.Objects.Where(o => o.name.StartsWith("Bonus")).Count() * 0);
+        var seen = new System.Collections.Generic.HashSet<GameObject>();
+        int[] spawned = new int[4];
+        for (int i = 0; i < 2400; i++)
+        {
+            Scroll(game, 5);
+            foreach (var o in Engine.Objects.Where(o => o.name == "Circle(Clone)" || o.name == "Square(Clone)" || o.name == "Triangle(Clone)"))
+                if (seen.Add(o)) spawned[i / 600]++;
+        }
+        Assert.Equal(12000, int.Parse(Score));
+        Assert.True(spawned[3] > spawned[0]);
         Assert.Equal(0, Engine.Errors);
     }
 }

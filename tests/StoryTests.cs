@@ -189,7 +189,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void TheJumperBouncesTheBallUp()
+    public void TheJumperBouncesTheBallUpAndASafeWallBacksItOff()
     {
         using var game = Level(7);
         game.Frames(40);
@@ -198,5 +198,10 @@ public class StoryTests
         Game.Ball.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -100);
         game.Frames(2);
         Assert.True(Game.Ball.GetComponent<Rigidbody2D>().velocity.y > 100);
+
+        Game.Ball.transform.position = new Vector3(-186, 0, 0);
+        Game.Ball.GetComponent<Rigidbody2D>().velocity = new Vector2(-100, 0);
+        game.Frames(3);
+        Assert.True(Game.Ball.GetComponent<Rigidbody2D>().velocity.x > 0);
     }
 }
