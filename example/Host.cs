@@ -133,7 +133,7 @@ public class Host
         for (int i = 0; i < buttons.Count; i += 6)
             screen.WriteLine("  buttons: " + string.Join(" ", buttons.Skip(i).Take(6)));
         var pictures = Visible<Image>().Where(i => !InButton(i.gameObject)).Select(i =>
-            i.name + (i.transform.localScale.x != 1 ? $" x{i.transform.localScale.x:F2}" : "") + (i.color.a < 1 ? $" alpha {i.color.a:F2}" : "")).ToList();
+            i.name + (i.sprite && i.sprite.name != i.name ? "=" + i.sprite.name : "") + (i.transform.localScale.x != 1 ? $" x{i.transform.localScale.x:F2}" : "") + (i.color.a < 1 ? $" alpha {i.color.a:F2}" : "")).ToList();
         if (pictures.Count > 0) screen.WriteLine("  pictures: " + string.Join(", ", pictures));
         var sprites = Visible<SpriteRenderer>().Where(r => r.color.a > 0.05f && Root(r.transform).tag != "Player")
             .GroupBy(r => r.name).Select(g => $"{g.Key} ({g.First().transform.position.x:F0}, {g.First().transform.position.y:F0})"
