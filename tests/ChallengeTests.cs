@@ -30,6 +30,7 @@ public class ChallengeTests
     }
 
     static string Score => Game.Text("highscoreText");
+    static T Live<T>() where T : Component => Game.Live<T>();
 
     [Fact]
     public void TheWorldScrollsAsTheBallPassesXFiftyAndTheScoreIsTheDistance()
@@ -65,6 +66,22 @@ public class ChallengeTests
         found.transform.position = Game.Ball.transform.position;
         game.Frames(2);
         Assert.Equal(score + found.GetComponent<ScoreScript>().score, int.Parse(Score));
+    }
+
+    [Fact]
+    public void BirdsAndBalloonsFlyAtTheirSpeedAndGoAtTheirFinish()
+    {
+        using var game = Challenge();
+        Game.Ball.GetComponent<Collider2D>().enabled = false;
+        Scroll(game, 400);
+        Assert.True(game.Until(() => Live<FlyingObject>() != null, 120));
+        var flyer = Live<FlyingObject>();
+        float x = flyer.transform.position.x;
+        game.Frames(1);
+        Assert.Equal(x + flyer.speed, flyer.transform.position.x, 3);
+        flyer.transform.position = new Vector3(flyer.finishDistance, 0, 0);
+        for (int i = 0; i < 60 && flyer; i++) Scroll(game, 20);
+        Assert.False(flyer);
     }
 
     [Fact]
