@@ -29,7 +29,7 @@ namespace UnityEngine
             {
                 Vector2 s = sprite ? sprite.size : new Vector2(1, 1);
                 Vector3 l = transform.lossyScale;
-                return new Bounds { center = transform.position, size = new Vector3(Mathf.Abs(s.x * l.x), Mathf.Abs(s.y * l.y), 0) };
+                return new Bounds { size = new Vector3(Mathf.Abs(s.x * l.x), Mathf.Abs(s.y * l.y), 0) };
             }
         }
     }

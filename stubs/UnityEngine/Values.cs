@@ -138,7 +138,7 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center, size;
+        public Vector3 size;
     }
 
     public static class Mathf
@@ -175,7 +175,7 @@ namespace UnityEngine
         public static int height = 1080;
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { None, Escape }
 
     public enum SystemLanguage { English, Russian, Ukrainian, Belarusian, Portuguese, Italian, Spanish, German, French }
 }
