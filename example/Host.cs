@@ -101,17 +101,15 @@ public class Host
         return false;
     }
 
-    public static void Click(string name, TextWriter screen = null)
+    void Click(string name)
     {
         var buttons = Visible<Button>();
         Button button = buttons.FirstOrDefault(b => b.name == name)
             ?? buttons.FirstOrDefault(b => Below(b.gameObject).Any(c => c.GetComponent<Text>()?.text == name));
-        if (button == null) screen?.WriteLine("no button " + name + " on the screen");
-        else if (!button.interactable) screen?.WriteLine(name + " is locked");
+        if (button == null) screen.WriteLine("no button " + name + " on the screen");
+        else if (!button.interactable) screen.WriteLine(name + " is locked");
         else button.onClick.Invoke();
     }
-
-    void Click(string name) => Click(name, screen);
 
     void Show()
     {

@@ -30,7 +30,6 @@ public class ChallengeTests
     }
 
     static string Score => Game.Text("highscoreText");
-    static T Live<T>() where T : Component => Game.Live<T>();
 
     [Fact]
     public void TheWorldScrollsAsTheBallPassesXFiftyAndTheScoreIsTheDistance()
@@ -74,8 +73,8 @@ public class ChallengeTests
         using var game = Challenge();
         Game.Ball.GetComponent<Collider2D>().enabled = false;
         Scroll(game, 400);
-        Assert.True(game.Until(() => Live<FlyingObject>() != null, 120));
-        var flyer = Live<FlyingObject>();
+        Assert.True(game.Until(() => Game.Live<FlyingObject>() != null, 120));
+        var flyer = Game.Live<FlyingObject>();
         float x = flyer.transform.position.x;
         game.Frames(1);
         Assert.Equal(x + flyer.speed, flyer.transform.position.x, 3);
