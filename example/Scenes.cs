@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class Scenes
 {
-    public const int StoryLevels = 7;
+    public const int StoryLevels = 107;
 
     // Build order: level N at index N - 1 (Controller.nextLevel loads the index equal to the current
     // level's number), Congratulations right after the last level, then the rest.

@@ -54,12 +54,15 @@ public class MenuTests
         game.Frames(60);
         Assert.Contains("scene: Levels", game.Do("click levelsButton", "frames 60"));
         Engine.Start("Menu");
-        Assert.Contains("scene: 1", game.Do("frames 60", "click Play", "frames 60"));
-        Engine.Start("Menu");
         Assert.Contains("scene: Shop", game.Do("frames 60", "click Shop", "frames 60"));
         Engine.Start("Menu");
         Assert.DoesNotContain("scene:", game.Do("frames 60", "click Challenge", "frames 60"));
-        PlayerPrefs.SetInt("lastLevel", 5);
+        Assert.Contains("scene: 1", game.Do("click Play", "frames 60"));
+        PlayerPrefs.SetInt("lastLevel", 8);
+        Engine.Start("Menu");
+        Assert.Contains("scene: 8", game.Do("frames 60", "click Play", "frames 60"));
+        Engine.Start("Menu");
+        game.Frames(60);
         Assert.Contains("scene: Challenge", game.Do("click Challenge", "frames 60"));
         Engine.Start("Menu");
         game.Do("key Escape");
@@ -131,6 +134,7 @@ public class MenuTests
         Assert.Contains("\"1\" star1=goldStar star2=goldStar star3=goldStar special=specialStar]", screen);
         Assert.Contains("\"2\" star1=goldStar star2=greyStar star3=greyStar special=greySpecial]", screen);
         Assert.Contains("\"3\" star1=goldStar star2=goldStar star3=greyStar special=specialStar locked]", screen);
+        Assert.Equal(107, Engine.Objects.Count(o => o.GetComponent<LevelButton>() != null));
         Assert.Contains("3 is locked", game.Do("click 3"));
         Assert.Contains("scene: 2", game.Do("click 2", "frames 60"));
         Engine.Start("Levels");

@@ -97,7 +97,7 @@ public class StoryTests
     [Fact]
     public void NextOpensTheFollowingLevelAndCongratulationsFollowTheLast()
     {
-        using var game = Level(7);
+        using var game = Level(107);
         game.Frames(68);
         game.Do(Release);
         Assert.True(game.Until(() => Game.Find("FinishPanel") != null, 300));
