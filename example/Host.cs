@@ -111,6 +111,9 @@ public class Host
         else button.onClick.Invoke();
     }
 
+    static string Sprite(Image i) => i.sprite && i.sprite.name != i.name ? "=" + i.sprite.name : "";
+    static string Size(Image i) => i.transform.localScale.x != 1 ? $" x{i.transform.localScale.x:F2}" : "";
+
     void Show()
     {
         screen.WriteLine("scene: " + SceneManager.GetActiveScene().name);
@@ -123,7 +126,7 @@ public class Host
             foreach (GameObject c in Below(b.gameObject))
             {
                 if (c.GetComponent<Text>() is Text t && t.text != "") parts.Add($"\"{t.text}\"");
-                if (c.GetComponent<Image>() is Image i && i.sprite) parts.Add($"{c.name}={i.sprite.name}");
+                if (c.GetComponent<Image>() is Image i && i.sprite) parts.Add(c.name + Sprite(i) + Size(i));
             }
             if (!b.interactable) parts.Add("locked");
             return "[" + string.Join(" ", parts) + "]";
@@ -131,7 +134,7 @@ public class Host
         for (int i = 0; i < buttons.Count; i += 6)
             screen.WriteLine("  buttons: " + string.Join(" ", buttons.Skip(i).Take(6)));
         var pictures = Visible<Image>().Where(i => !InButton(i.gameObject)).Select(i =>
-            i.name + (i.sprite && i.sprite.name != i.name ? "=" + i.sprite.name : "") + (i.transform.localScale.x != 1 ? $" x{i.transform.localScale.x:F2}" : "") + (i.color.a < 1 ? $" alpha {i.color.a:F2}" : "")).ToList();
+            i.name + Sprite(i) + Size(i) + (i.color.a < 1 ? $" alpha {i.color.a:F2}" : "")).ToList();
         if (pictures.Count > 0) screen.WriteLine("  pictures: " + string.Join(", ", pictures));
         var sprites = Visible<SpriteRenderer>().Where(r => r.color.a > 0.05f && Root(r.transform).tag != "Player")
             .GroupBy(r => r.name).Select(g => $"{g.Key} ({g.First().transform.position.x:F0}, {g.First().transform.position.y:F0})"

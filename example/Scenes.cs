@@ -121,8 +121,8 @@ public static partial class Scenes
         menu.vibrateButton = Button("vibrateButton", ui, menu.changeVibrate);
         menu.vibrateButton.GetComponent<Image>().sprite = menu.VibrateOnSprite;
         Button("privacyButton", ui, menu.privacyPolicy, null, 800, -480);
-        menu.voskl = Picture("voskl", menu.lookButton, 40, 40);
-        menu.voskl2 = Picture("voskl2", menu.playChallenge, 40, 40);
+        menu.voskl = Picture("voskl", menu.lookButton, 40, 40, "voskl");
+        menu.voskl2 = Picture("voskl2", menu.playChallenge, 40, 40, "voskl");
 
         menu.moneyText = Label("moneyText", ui).gameObject;
         menu.moneySign = Picture("moneySign", ui);

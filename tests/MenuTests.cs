@@ -38,13 +38,21 @@ public class MenuTests
     }
 
     [Theory]
-    [InlineData(15000, true)]
-    [InlineData(14999, false)]
-    public void TheShopBadgePulsesOnlyWithEnoughCoinsForAnOutfit(int money, bool pulses)
+    [InlineData(15000, 1, "[lookButton \"Shop\" voskl x")]
+    [InlineData(14999, 1, null)]
+    [InlineData(0, 20, "[playChallenge \"Challenge\" voskl2=voskl x")]
+    public void MenuBadgesPulseForAnOutfitToBuyAndForTheOpenChallengeWithoutCoins(int money, int lastLevel, string badge)
     {
-        using var game = Game.At("Menu", ("Money", money));
-        game.Frames(20);
-        Assert.Equal(pulses, Game.Find("voskl") != null && Game.Find("voskl").transform.localScale.x != 1);
+        using var game = Game.At("Menu", ("Money", money), ("lastLevel", lastLevel));
+        string first = game.Do("frames 60", "show"), second = game.Do("frames 10", "show");
+        if (badge == null)
+        {
+            Assert.DoesNotContain("voskl", first + second);
+            return;
+        }
+        string Size(string screen) => screen.Substring(screen.IndexOf(badge) + badge.Length, 4);
+        Assert.All(new[] { first, second }, screen => Assert.Contains(badge, screen));
+        Assert.NotEqual(Size(first), Size(second));
     }
 
     [Fact]
