@@ -31,7 +31,9 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public override string name { get; set; }
-        public Transform transform { get; }
+        // A destroyed object's transform throws, as Unity's MissingReferenceException does.
+        public Transform transform => destroyed ? throw new MissingReferenceException("The object " + name + " has been destroyed") : own;
+        internal readonly Transform own;
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
         internal bool template;
@@ -39,8 +41,8 @@ namespace UnityEngine
         public GameObject(string name = "GameObject")
         {
             this.name = name;
-            transform = new Transform { gameObject = this };
-            components.Add(transform);
+            own = new Transform { gameObject = this };
+            components.Add(own);
             Engine.objects.Add(this);
         }
 
@@ -96,6 +98,11 @@ namespace UnityEngine
             Engine.objects.FirstOrDefault(o => o.Live && o.activeInHierarchy && o.tag == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.objects.Where(o => o.Live && o.activeInHierarchy && o.tag == tag).ToArray();
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Component : Object
