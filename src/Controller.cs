@@ -1475,9 +1475,8 @@ public class Controller : MonoBehaviour {
                       int ii;
                       ii = 0;
                       delNum = -1;
-                      // Only the last object found at its finish point is removed from the list in
-                      // a pass. Any other object that finished is destroyed but stays listed until
-                      // a later pass finds it again.
+                      // Every object found at its finish point is hidden and destroyed, and all of
+                      // them leave the list after the pass.
                       foreach (var go in flyingBackgroundList)
                       {
                           if (Mathf.Abs(go.transform.position.x - go.GetComponent<FlyingObject>().finishDistance) < 5f)
@@ -1493,7 +1492,7 @@ public class Controller : MonoBehaviour {
 
                       Debug.Log("ii = " + ii + ", delnum = " + delNum);
                       if (delNum >= 0)
-                          flyingBackgroundList.RemoveAt(delNum);
+                          flyingBackgroundList.RemoveAll(o => !o.activeSelf);
                   }
 
 

@@ -81,6 +81,19 @@ public class ChallengeTests
         flyer.transform.position = new Vector3(flyer.finishDistance, 0, 0);
         for (int i = 0; i < 60 && flyer; i++) Scroll(game, 20);
         Assert.False(flyer);
+
+        // Two at their finish in the same pass both go, and the run goes on without errors.
+        FlyingObject[] Flyers() => Engine.Objects.Select(o => o.GetComponent<FlyingObject>()).Where(f => f != null).ToArray();
+        Assert.True(game.Until(() => { Scroll(game, 20); return Flyers().Length == 2; }, 100));
+        var two = Flyers();
+        for (int i = 0; i < 60 && two.All(f => f); i++)
+        {
+            foreach (var f in two) f.transform.position = new Vector3(f.finishDistance, 0, 0);
+            Scroll(game, 20);
+        }
+        for (int i = 0; i < 60; i++) Scroll(game, 20);
+        Assert.True(two.All(f => !f));
+        Assert.Equal(0, Engine.Errors);
     }
 
     [Fact]
