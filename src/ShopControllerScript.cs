@@ -421,17 +421,19 @@ public class ShopControllerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the exit animation. Positions are snapped to on-screen values first, so the downward
-    /// Lerp always begins from a known place.
+    /// Starts the exit animation. The slide-in stops, and positions are snapped to on-screen values
+    /// first, so the downward Lerp always begins from a known place.
     /// </summary>
     public void homeButtonClick() // нажатие на кнопку дома, запуск анимации
     {
         uiDown = true;
         panelDown = true;
+        panelUp = false;
+        uiUp = false;
 
         panel1.transform.localPosition = new Vector3(-390, 0, 0);
         panel2.transform.localPosition = new Vector3(0, 0, 0);
-        panel3.transform.localPosition = new Vector3(300, 0, 0);
+        panel3.transform.localPosition = new Vector3(390, 0, 0);
 
         moneyTextObj.transform.localPosition = new Vector3(-292.5f, 327.43f, 0);
         starTextObj.transform.localPosition =  new Vector3(56.23f, 327.43f, 0);

@@ -179,5 +179,7 @@ public class MenuTests
         Assert.Equal(81, Game.Pref("View"));
         Assert.Contains("[21 \"Equip\" \"200\" Image=outfit21]", screen);
         Assert.Contains("scene: Menu", game.Do("click homeButton", "frames 60"));
+        Engine.Start("Shop");
+        Assert.Contains("scene: Menu", game.Do("frames 20", "key Escape", "frames 60"));
     }
 }
