@@ -39,7 +39,7 @@ public class WinDetailScript : MonoBehaviour {
         // Fraction of the remaining distance covered each frame. The piece slows as it nears dest
         // and never reaches it exactly.
         speed = Random.Range(0.008f, 0.015f);
-        int shadowRandomer = Random.Range(1,5);
+        int shadowRandomer = Random.Range(1,6);
         if (shadowRandomer == 1)
             GetComponent<SpriteRenderer>().sprite = rect;
         else if (shadowRandomer == 2)
@@ -74,7 +74,7 @@ public class WinDetailScript : MonoBehaviour {
             else {
                 transform.rotation = Quaternion.Lerp(transform.rotation, 
                         Quaternion.Euler(transform.rotation.x, transform.rotation.y, rotateZ), 
-                        Random.Range(-4f, -1.5f));
+                        Random.Range(1.5f, 4));
                 rotateZ += -rotateSpeed;
                 if (rotateZ <= -178) {
                     rotateZ = 180;
@@ -101,7 +101,7 @@ public class WinDetailScript : MonoBehaviour {
     }
 
     void randomColor() {
-        int r = Random.Range(1,24);
+        int r = Random.Range(1,25);
         switch(r) {
             case 1: GetComponent<SpriteRenderer>().color = new Color(248f / 255f, 172f / 255f, 118f / 255f); break;
             case 2: GetComponent<SpriteRenderer>().color = new Color(245f / 255f, 145f / 255f, 121f / 255f); break;

@@ -66,6 +66,12 @@ public class StoryTests
         using var game = Level(7, ("Level7Stars", 0), ("lastLevel", 7));
         game.Frames(68);
         game.Do(Release);
+        Assert.True(game.Until(() => Game.Find("WinRect(Clone)") != null, 300));
+        game.Frames(1);
+        var confetti = Engine.Objects.Where(o => o.name == "WinRect(Clone)").ToList();
+        var angles = confetti.Select(o => o.transform.rotation.eulerAngles.z).ToList();
+        game.Frames(2);
+        Assert.All(confetti.Zip(angles), piece => Assert.True(Mathf.Abs(piece.First.transform.rotation.eulerAngles.z - piece.Second) > 1));
         Assert.True(game.Until(() => Game.Find("FinishPanel") != null, 300));
         string screen = game.Do("frames 60", "show");
         Assert.Equal((3, 8, 0), (Game.Pref("Level7Stars"), Game.Pref("lastLevel"), Game.Pref("TryCounter")));
