@@ -124,7 +124,7 @@ public class MenuController : MonoBehaviour {
 			PlayerPrefs.SetString ("View1", "Buyed");
 			PlayerPrefs.SetInt ("Money", 0);
 			PlayerPrefs.SetInt ("Ad", 1);
-			for (int i = 0; i < 107; i++) {
+			for (int i = 1; i <= 107; i++) {
 				PlayerPrefs.SetInt ("Level" + i.ToString () + "Stars", 2);
 			}
 		}
@@ -176,6 +176,11 @@ public class MenuController : MonoBehaviour {
 			soundButton.GetComponent<Image> ().sprite = SoundOffSprite;
 		} else {
 			soundButton.GetComponent<Image> ().sprite = SoundOnSprite;
+		}
+		if (PlayerPrefs.GetInt ("Vibrate") == 0) {
+			vibrateButton.GetComponent<Image> ().sprite = VibrateOffSprite;
+		} else {
+			vibrateButton.GetComponent<Image> ().sprite = VibrateOnSprite;
 		}
 
 		// The pulsing badge appears only if the player has at least 15000 coins and at least one
@@ -376,7 +381,7 @@ public class MenuController : MonoBehaviour {
 					scaleTopUp = true;
 				}
 			}
-			if (Vector3.Distance (soundButton.transform.localPosition, new Vector3 (330f, -230f, 0f)) < 1f) {
+			if (Vector3.Distance (soundButton.transform.localPosition, new Vector3 (175f, -230f, 0f)) < 1f) {
 				startAnimationBottom = false;
 				scaleBottomUp = true;
 			}

@@ -23,7 +23,7 @@ public class MenuTests
         string screen = game.Do("show", "prefs lastLevel LevelsCount ViewsCount View View1 View20 Money Level1Stars Level14Special Level15Special");
         foreach (string line in new[] { "lastLevel = 1", "LevelsCount = 107", "ViewsCount = 20", "View = 1", "View1 = Buyed", "View20 = Empty",
                      "Money = 0", "Level1Stars = 2", "Level14Special = 1", "Level15Special = 0",
-                     "moneyText: \"0\"", "starText: \"212/321\"", "specialText: \"14/107\"", "openChallenge: \"Open challenge\"" })
+                     "moneyText: \"0\"", "starText: \"214/321\"", "specialText: \"14/107\"", "openChallenge: \"Open challenge\"" })
             Assert.Contains(line, screen);
 
         PlayerPrefs.SetInt("Money", 700);
@@ -157,8 +157,8 @@ public class MenuTests
         using var game = Game.At("Shop", ("Money", 15000));
         string screen = game.Do("frames 120", "show");
         Assert.Contains("[2 \"Buy\" \"15000\"]", screen);
-        Assert.Contains("[27 \"Equip\" \"212\" Image=outfit27]", screen);
-        Assert.Contains("[28 \"214\" Image=closed]", screen);
+        Assert.Contains("[28 \"Equip\" \"214\" Image=outfit28]", screen);
+        Assert.Contains("[29 \"216\" Image=closed]", screen);
         Assert.Contains("[83 \"Equip\" \"14\" Image=outfit83]", screen);
         Assert.Contains("[84 \"16\" Image=closed]", screen);
 
@@ -168,7 +168,7 @@ public class MenuTests
         Assert.DoesNotContain("[2 ", screen);
         Assert.Contains("achievement ACHIEVEMENT_ID_SILK_SUIT 100", Social.Reported);
 
-        game.Do("click 3", "click 28");
+        game.Do("click 3", "click 29");
         Assert.Equal(("Empty", 2), (PlayerPrefs.GetString("View3"), Game.Pref("View")));
 
         screen = game.Do("click 21", "show");
