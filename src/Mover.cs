@@ -42,7 +42,7 @@ public class Mover : MonoBehaviour
         if (isRotate == true)
         {
             startRotate = true;
-            rotateZ = transform.rotation.z + rotateSpeed;
+            rotateZ = transform.rotation.eulerAngles.z + rotateSpeed;
         }
 
         if (isScale == true)
@@ -82,7 +82,7 @@ public class Mover : MonoBehaviour
         if (startRotate == true)
         {
 
-            gameObject.transform.rotation = Quaternion.Lerp(gameObject.transform.rotation, Quaternion.Euler(gameObject.transform.rotation.x, gameObject.transform.rotation.y, rotateZ), rotateSpeed);
+            gameObject.transform.rotation = Quaternion.Lerp(gameObject.transform.rotation, Quaternion.Euler(gameObject.transform.rotation.eulerAngles.x, gameObject.transform.rotation.eulerAngles.y, rotateZ), rotateSpeed);
             // The target angle advances rotateSpeed degrees per frame and wraps to 0 once it
             // passes 360.
             rotateZ += rotateSpeed;

@@ -15,8 +15,8 @@ public class SpecialStarScript : MonoBehaviour
 	void Start ()
     {
         startRotate = true;
-        // transform.rotation.z here is a quaternion component, not an angle in degrees.
-        rotateZ = transform.rotation.z + 2;
+        // The scene's angle, taken into -180 to 180 like the wrap below.
+        rotateZ = (transform.rotation.eulerAngles.z + 180) % 360 - 180 + 2;
         startScale = true;
         backScale = false;
         startDissapearing = false;
@@ -29,7 +29,7 @@ public class SpecialStarScript : MonoBehaviour
             // A Lerp factor above 1 is clamped to 1, so the rotation is set straight to rotateZ.
             // The angle wraps from 178 back to -180.
             transform.rotation = Quaternion.Lerp(transform.rotation, 
-                Quaternion.Euler(transform.rotation.x, transform.rotation.y, rotateZ), 2f);
+                Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, rotateZ), 2f);
             rotateZ += 2;
             if (rotateZ >= 178.0f)
             {
@@ -60,7 +60,7 @@ public class SpecialStarScript : MonoBehaviour
         if (startDissapearing)
         {
             transform.rotation = Quaternion.Lerp(transform.rotation,
-                Quaternion.Euler(transform.rotation.x, transform.rotation.y, rotateZ), 8f);
+                Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, rotateZ), 8f);
             rotateZ += 8;
             if (rotateZ >= 178.0f)
             {
