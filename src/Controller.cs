@@ -738,7 +738,7 @@ public class Controller : MonoBehaviour {
         
         if (skipUp) {
           skipButton.transform.localPosition = Vector3.Lerp(skipButton.transform.localPosition, new Vector3(888f, 772f, 0f), 0.03f);
-          if (Vector3.Distance(skipButton.transform.localPosition, new Vector3(888f, 672f, 0f)) < 0.5f) {
+          if (Vector3.Distance(skipButton.transform.localPosition, new Vector3(888f, 772f, 0f)) < 0.5f) {
             skipUp = false;
             skipLevelAnimation = false;
           }
@@ -1081,7 +1081,7 @@ public class Controller : MonoBehaviour {
         {
             supportRecordPhraseText.transform.localPosition = Vector3.Lerp(supportRecordPhraseText.transform.localPosition, new Vector3(1489, -355, 0), 0.05f);
             supportRecordPhraseText.transform.rotation = Quaternion.Lerp(supportRecordPhraseText.transform.rotation, Quaternion.Euler(0, 0, -80), 0.05f);
-            if (Vector3.Distance(supportRecordPhraseText.transform.localPosition, new Vector3(770, -450, 0)) < 10f)
+            if (Vector3.Distance(supportRecordPhraseText.transform.localPosition, new Vector3(1489, -355, 0)) < 10f)
             {
                 recordPhraseDown = false;
             }
@@ -1120,7 +1120,7 @@ public class Controller : MonoBehaviour {
                         {
                             highAngle = Random.Range(-20, 40);
                         }
-                        supportRecordPhraseText.transform.rotation = Quaternion.Euler(new Vector3(0, 0, highAngle));
+                        supportHighPhraseText.transform.rotation = Quaternion.Euler(new Vector3(0, 0, highAngle));
                     }
                 }
             }
@@ -1199,7 +1199,7 @@ public class Controller : MonoBehaviour {
         {
             supportStartPhraseText.transform.localPosition = Vector3.Lerp(supportStartPhraseText.transform.localPosition, new Vector3(1600f, -180f, 0f), 0.07f);
 
-            supportStartPhraseText.transform.rotation = Quaternion.Lerp(supportStartPhraseText.transform.rotation, Quaternion.Euler(0, 0, -highAngle), 0.09f);
+            supportStartPhraseText.transform.rotation = Quaternion.Lerp(supportStartPhraseText.transform.rotation, Quaternion.Euler(0, 0, -startAngle), 0.09f);
             supportStartPhraseText.transform.localScale = Vector3.Lerp(supportStartPhraseText.transform.localScale, new Vector3(0.3f, 0.3f, 0.3f), 0.09f);
 
             // The tutorial arrow fades by 0.02 per frame while the start phrase leaves. It is
@@ -1245,9 +1245,9 @@ public class Controller : MonoBehaviour {
     if (IsStory == false) {
       if (player.transform.position.x >= 50)
       {
-        // dist is kept in a field, so getDist() returns the scroll amount of the most recent frame
-        // in which the player crossed x = 50. Example: the player reaches x = 53.7, so dist = 3.7
-        // and the score grows by (int)3.7 = 3.
+        // dist is kept in a field, so getDist() returns the scroll amount of the latest frame (0
+        // when the player stayed left of x = 50). Example: the player reaches x = 53.7, so dist =
+        // 3.7 and the score grows by (int)3.7 = 3.
         dist = (player.transform.position.x - 50);
         challengeScore += (int)dist;
         creationDistance += dist;
@@ -1312,10 +1312,15 @@ public class Controller : MonoBehaviour {
         // Otherwise the rope would stay anchored to a point that no longer scrolls.
         player.GetComponent<ThrowTheHook>().setCurHookCoords(dist);
 
-        // The flag shift is cast to int, so fractional scroll is dropped. The flag can slowly fall
-        // behind objects that move by the exact float dist.
+        // The flag shifts are cast to int, so fractional scroll is dropped. The flags can slowly
+        // fall behind objects that move by the exact float dist.
         highscoreFlag.transform.position = Vector3.Lerp(highscoreFlag.transform.position, new Vector3(highscoreFlag.transform.position.x - (int)dist, highscoreFlag.transform.position.y, 0), 100f);
+        worldHighscoreFlag.transform.position = Vector3.Lerp(worldHighscoreFlag.transform.position, new Vector3(worldHighscoreFlag.transform.position.x - (int)dist, worldHighscoreFlag.transform.position.y, 0), 100f);
 
+      }
+      else
+      {
+        dist = 0;
       }
 
       if (highscoreText.GetComponent<Text>().text == (challengeScore + bonusScore).ToString())
@@ -2110,7 +2115,7 @@ public class Controller : MonoBehaviour {
     if (showHiddenSceneObjects)
     {
         Debug.Log("Восстановление сцены");
-        actionPanel.transform.position = Vector3.Lerp(actionPanel.transform.position, new Vector3(165.18f, -600, 0f), 0.03f);
+        actionPanel.transform.position = Vector3.Lerp(actionPanel.transform.position, new Vector3(165.18f, 60, 0f), 0.03f);
 
         go = GameObject.FindGameObjectsWithTag("Finish");
         foreach (GameObject go in go)

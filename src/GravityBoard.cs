@@ -162,7 +162,7 @@ public class GravityBoard : MonoBehaviour {
 				}
 			}
 			if (OnlyBottom) {
-				item.transform.localPosition = new Vector3(item.transform.localPosition.x - Force/30,item.transform.localPosition.y + Force/30,item.transform.localPosition.z);
+				item.transform.localPosition = new Vector3(item.transform.localPosition.x - Force/30,item.transform.localPosition.y,item.transform.localPosition.z);
 				if (item.transform.localPosition.x < -40) {
 					timeToRemoveObject = true;
 				}
