@@ -2674,10 +2674,12 @@ public class Controller : MonoBehaviour {
       if (PlayerPrefs.GetInt("Music") == 1) {
         audio.PlayOneShot(buttonClickSound, 0.5F);
       }
-      // The continue cost is 15 coins per full 10 points of run score, and bonus points do not
-      // count. Example: challengeScore 1234 gives 123 × 15 = 1845 coins.
-      int costToContinue = ((int)(challengeScore / 10));
+      // The continue cost is the price the panel shows: 15 coins per full 10 points of the score
+      // with its bonus points, and 50 below 10 points. Example: 1234 points give 123 × 15 = 1845.
+      int costToContinue = ((int)((challengeScore + bonusScore) / 10));
       costToContinue *= 15;
+      if (costToContinue == 0)
+          costToContinue = 50;
       // When the player cannot afford it, nothing happens and no message is shown here.
       if (PlayerPrefs.GetInt("Money") >= costToContinue) {
         PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - costToContinue);

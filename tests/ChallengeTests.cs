@@ -161,6 +161,9 @@ public class ChallengeTests
         Scroll(game, distance);
         Die(game);
         Assert.Equal(offered, game.Do("show").Contains("continueMoneyButton"));
+        if (!offered) return;
+        game.Do("click continueMoneyButton");
+        Assert.Equal(0, Game.Pref("Money"));
     }
 
     [Fact]
