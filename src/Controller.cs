@@ -52,7 +52,7 @@ public class Controller : MonoBehaviour {
   private int score;
   private int challengeScore;
   private GameObject player;
-  private GameObject[] go;
+  private GameObject[] taggedObjects;
   private bool gameOverStop = false;
   private bool waitForFirstClickToInstallHook = false;
   private bool waitForSecondClickToInstallPlayer = false;
@@ -496,36 +496,36 @@ public class Controller : MonoBehaviour {
       // Level objects start transparent, and the enemies' eyes are moved far out of view. The
       // intro in Update fades them in step by step: finish first, then enemies and scenery, then
       // portals, then gravity.
-      go = GameObject.FindGameObjectsWithTag("Enemy");
-      foreach (GameObject go in go) {
+      taggedObjects = GameObject.FindGameObjectsWithTag("Enemy");
+      foreach (GameObject go in taggedObjects) {
         
         go.transform.Find("EyeCircleLeft").transform.position = new Vector3(0f, 2000f, 0f);
         go.transform.Find("EyeCircleRight").transform.position = new Vector3(0f, 2000f, 0f);
         go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, 0f);      
       }
 
-      go = GameObject.FindGameObjectsWithTag("Finish");
-      foreach (GameObject go in go) {      
+      taggedObjects = GameObject.FindGameObjectsWithTag("Finish");
+      foreach (GameObject go in taggedObjects) {      
         go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, 0f);      
       }
 
-      go = GameObject.FindGameObjectsWithTag("Portal");
-      foreach (GameObject go in go) {      
+      taggedObjects = GameObject.FindGameObjectsWithTag("Portal");
+      foreach (GameObject go in taggedObjects) {      
         go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, 0f);      
       }
 
-      go = GameObject.FindGameObjectsWithTag("PortalEnd");
-      foreach (GameObject go in go) {      
+      taggedObjects = GameObject.FindGameObjectsWithTag("PortalEnd");
+      foreach (GameObject go in taggedObjects) {      
         go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, 0f);      
       }
 
-      go = GameObject.FindGameObjectsWithTag("Gravity");
-      foreach (GameObject go in go) {      
+      taggedObjects = GameObject.FindGameObjectsWithTag("Gravity");
+      foreach (GameObject go in taggedObjects) {      
         go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, 0f);      
       }
 
-      go = GameObject.FindGameObjectsWithTag("Jumper");
-      foreach (GameObject go in go) {      
+      taggedObjects = GameObject.FindGameObjectsWithTag("Jumper");
+      foreach (GameObject go in taggedObjects) {      
         go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, 0f);      
       }
 
@@ -754,8 +754,8 @@ public class Controller : MonoBehaviour {
         if (alphaFinish <= 1f)
           alphaFinish += 0.015f;
         
-				go = GameObject.FindGameObjectsWithTag("Finish");
-        foreach (GameObject go in go) {      
+				taggedObjects = GameObject.FindGameObjectsWithTag("Finish");
+        foreach (GameObject go in taggedObjects) {      
           go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, alphaFinish);      
         }
        
@@ -773,8 +773,8 @@ public class Controller : MonoBehaviour {
           if (alphaEnemy <= 1f)
             alphaEnemy += 0.015f;
           
-          go = GameObject.FindGameObjectsWithTag("Enemy");
-          foreach (GameObject go in go) {      
+          taggedObjects = GameObject.FindGameObjectsWithTag("Enemy");
+          foreach (GameObject go in taggedObjects) {      
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, alphaEnemy);      
           }
           foreach (GameObject go in mountainBackgroundList)
@@ -790,8 +790,8 @@ public class Controller : MonoBehaviour {
               go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, alphaEnemy);
           }
 
-          go = GameObject.FindGameObjectsWithTag("Jumper");
-          foreach (GameObject go in go)
+          taggedObjects = GameObject.FindGameObjectsWithTag("Jumper");
+          foreach (GameObject go in taggedObjects)
           {
               go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, alphaEnemy);
           }
@@ -805,13 +805,13 @@ public class Controller : MonoBehaviour {
           if (alphaPortal <= 1f)
             alphaPortal += 0.015f;
  
-          go = GameObject.FindGameObjectsWithTag("Portal");
-          foreach (GameObject go in go) {      
+          taggedObjects = GameObject.FindGameObjectsWithTag("Portal");
+          foreach (GameObject go in taggedObjects) {      
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, alphaPortal);      
           }
 
-          go = GameObject.FindGameObjectsWithTag("PortalEnd");
-          foreach (GameObject go in go) {      
+          taggedObjects = GameObject.FindGameObjectsWithTag("PortalEnd");
+          foreach (GameObject go in taggedObjects) {      
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, alphaPortal);      
           }
         }
@@ -821,8 +821,8 @@ public class Controller : MonoBehaviour {
           if (alphaGravity <= 1f)
             alphaGravity += 0.015f;
  
-          go = GameObject.FindGameObjectsWithTag("Gravity");
-          foreach (GameObject go in go) {      
+          taggedObjects = GameObject.FindGameObjectsWithTag("Gravity");
+          foreach (GameObject go in taggedObjects) {      
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, alphaGravity);      
           }
 
@@ -854,8 +854,8 @@ public class Controller : MonoBehaviour {
           if (alphaJumper <= 1f)
             alphaJumper += 0.015f;
 
-          go = GameObject.FindGameObjectsWithTag("Jumper");
-          foreach (GameObject go in go)
+          taggedObjects = GameObject.FindGameObjectsWithTag("Jumper");
+          foreach (GameObject go in taggedObjects)
           {
               go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, alphaJumper);
           }
@@ -2007,14 +2007,14 @@ public class Controller : MonoBehaviour {
     {
         actionPanel.transform.position = Vector3.Lerp(actionPanel.transform.position, new Vector3(165.18f, -600, 0f), 0.03f);
 
-        go = GameObject.FindGameObjectsWithTag("Finish");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Finish");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Enemy");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
             if (go.tag != "Gravity")
@@ -2044,26 +2044,26 @@ public class Controller : MonoBehaviour {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.05f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Jumper");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Jumper");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Portal");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Portal");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("PortalEnd");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("PortalEnd");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Gravity");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Gravity");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
@@ -2117,8 +2117,8 @@ public class Controller : MonoBehaviour {
         Debug.Log("Восстановление сцены");
         actionPanel.transform.position = Vector3.Lerp(actionPanel.transform.position, new Vector3(165.18f, 60, 0f), 0.03f);
 
-        go = GameObject.FindGameObjectsWithTag("Finish");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Finish");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a + 0.04f);
             if (go.GetComponent<SpriteRenderer>().color.a >= 1)
@@ -2127,8 +2127,8 @@ public class Controller : MonoBehaviour {
             }
         }
 
-        go = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Enemy");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a + 0.04f);
             if (go.tag != "Gravity")
@@ -2145,26 +2145,26 @@ public class Controller : MonoBehaviour {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a + 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Jumper");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Jumper");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a + 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Portal");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Portal");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a + 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("PortalEnd");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("PortalEnd");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a + 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Gravity");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Gravity");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a + 0.04f);
         }
@@ -2203,14 +2203,14 @@ public class Controller : MonoBehaviour {
     {
         actionPanel.transform.position = Vector3.Lerp(actionPanel.transform.position, new Vector3(165.18f, -600, 0f), 0.05f);
 
-        go = GameObject.FindGameObjectsWithTag("Finish");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Finish");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Enemy");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Enemy");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
@@ -2233,33 +2233,33 @@ public class Controller : MonoBehaviour {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.05f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Jumper");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Jumper");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Portal");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Portal");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("PortalEnd");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("PortalEnd");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("Gravity");
-        foreach (GameObject go in go)
+        taggedObjects = GameObject.FindGameObjectsWithTag("Gravity");
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
 
-        go = GameObject.FindGameObjectsWithTag("SafeWall");
+        taggedObjects = GameObject.FindGameObjectsWithTag("SafeWall");
 
-        foreach (GameObject go in go)
+        foreach (GameObject go in taggedObjects)
         {
             go.GetComponent<SpriteRenderer>().color = new Color(go.GetComponent<SpriteRenderer>().color.r, go.GetComponent<SpriteRenderer>().color.g, go.GetComponent<SpriteRenderer>().color.b, go.GetComponent<SpriteRenderer>().color.a - 0.04f);
         }
@@ -2633,14 +2633,14 @@ public class Controller : MonoBehaviour {
       PlayerPrefs.SetInt("Pause", 0);
       UICanvas.SetActive(true);
 
-      go = GameObject.FindGameObjectsWithTag("Portal");
-      foreach (GameObject go in go)
+      taggedObjects = GameObject.FindGameObjectsWithTag("Portal");
+      foreach (GameObject go in taggedObjects)
       {
           go.GetComponent<PortalScript>().enabled = false;
       }
 
-      go = GameObject.FindGameObjectsWithTag("PortalEnd");
-      foreach (GameObject go in go)
+      taggedObjects = GameObject.FindGameObjectsWithTag("PortalEnd");
+      foreach (GameObject go in taggedObjects)
       {
           go.GetComponent<PortalScript>().enabled = false;
       }
