@@ -890,8 +890,8 @@ public class Controller : MonoBehaviour {
 
       // The player's pupils follow velocity, scaled down by 3500. Example: a velocity of (700, 0)
       // shifts them by 0.2.
-      leftPupil.transform.localPosition = player.GetComponent<ThrowTheHook>().lastVel / (float)3500.0f;
-    rightPupil.transform.localPosition = player.GetComponent<ThrowTheHook>().lastVel / (float)3500.0f;
+      leftPupil.transform.localPosition = player.GetComponent<ThrowTheHook>().lastVel / 3500.0f;
+    rightPupil.transform.localPosition = player.GetComponent<ThrowTheHook>().lastVel / 3500.0f;
     
     if (gameOverStop)
     {
@@ -1668,7 +1668,7 @@ public class Controller : MonoBehaviour {
                   // Each one that spawns raises the count further.
                   if (dynObjCount > 20)
                   {
-                      if (Random.Range(0f, 1f) < (float)(dynObjCount - 19) / 300f)
+                      if (Random.Range(0f, 1f) < (dynObjCount - 19) / 300f)
                       {
                           dynObjCount++;
                           GameObject tempPotolok = Instantiate(prefabPotolok);
@@ -1677,18 +1677,18 @@ public class Controller : MonoBehaviour {
                           // transform.rotation.z here is the quaternion component, not degrees.
                           // For these small tilts it is close to 0, so the ceiling sits at about
                           // 132 and the floor at about −129.
-                          tempPotolok.transform.position = new Vector3(Random.Range(320, 480), (float)(132f - tempPotolok.transform.rotation.z), 0f);
+                          tempPotolok.transform.position = new Vector3(Random.Range(320, 480), 132f - tempPotolok.transform.rotation.z, 0f);
                           goList.Add(tempPotolok);
                       }
 
-                      if (Random.Range(0f, 1f) < (float)(dynObjCount - 1) / 100f)
+                      if (Random.Range(0f, 1f) < (dynObjCount - 1) / 100f)
                       {
                           dynObjCount++;
-                          GameObject tempDetector = Instantiate(prefabPotolok);
-                          tempDetector.SetActive(true);
-                          tempDetector.transform.rotation = Quaternion.Euler(0f, 0f, Random.Range(5, 10));
-                          tempDetector.transform.position = new Vector3(Random.Range(320, 480), (float)(-129f - tempDetector.transform.rotation.z), 0f);
-                          goList.Add(tempDetector);
+                          GameObject tempFloor = Instantiate(prefabPotolok);
+                          tempFloor.SetActive(true);
+                          tempFloor.transform.rotation = Quaternion.Euler(0f, 0f, Random.Range(5, 10));
+                          tempFloor.transform.position = new Vector3(Random.Range(320, 480), -129f - tempFloor.transform.rotation.z, 0f);
+                          goList.Add(tempFloor);
                       }
                   }
 
@@ -1696,13 +1696,13 @@ public class Controller : MonoBehaviour {
                   // Example: a count of 65 gives 10%. The zone is either vertical or horizontal
                   // and limited to one direction. It gets one random side flag and a force of
                   // 10–29.
-                  if (dynObjCount > 15 && Random.Range(0f, 1f) < (float)(dynObjCount - 15) / 500f)
+                  if (dynObjCount > 15 && Random.Range(0f, 1f) < (dynObjCount - 15) / 500f)
                   {
                       Debug.Log("Создаю гравитационную область");
                       dynObjCount++;
                       GameObject tempGravity = Instantiate(prefabGravity);
                       tempGravity.SetActive(true);
-                      tempGravity.transform.position = new Vector3(Random.Range(220, 380), (float)Random.Range(-80, 80), 0f);
+                      tempGravity.transform.position = new Vector3(Random.Range(220, 380), Random.Range(-80, 80), 0f);
                       goList.Add(tempGravity);
 
                       if (Random.Range(0f, 1f) < 0.5f)
@@ -1879,7 +1879,7 @@ public class Controller : MonoBehaviour {
       // 0.15 × 10000 = 1500. colorDelta marks the score at which the current step began.
       if (redDown)
       {
-          newColor = new Color(1f - ((float)(challengeScore - colorDelta) / 10000f), newColor.g, newColor.b);
+          newColor = new Color(1f - (challengeScore - colorDelta) / 10000f, newColor.g, newColor.b);
           if (newColor.r <= 0.85f)
           {
               colorDelta = challengeScore;
@@ -1889,7 +1889,7 @@ public class Controller : MonoBehaviour {
       }
       if (greenDown)
       {
-          newColor = new Color(newColor.r, 1f - ((float)(challengeScore - colorDelta) / 10000f), newColor.b);
+          newColor = new Color(newColor.r, 1f - (challengeScore - colorDelta) / 10000f, newColor.b);
           if (newColor.g <= 0.85f)
           {
               colorDelta = challengeScore;
@@ -1899,7 +1899,7 @@ public class Controller : MonoBehaviour {
       }
       if (blueDown)
       {
-          newColor = new Color(newColor.r, newColor.g, 1f - ((float)(challengeScore - colorDelta) / 10000f));
+          newColor = new Color(newColor.r, newColor.g, 1f - (challengeScore - colorDelta) / 10000f);
           if (newColor.b <= 0.85f)
           {
               colorDelta = challengeScore;
@@ -1909,7 +1909,7 @@ public class Controller : MonoBehaviour {
       }
       if (redUp)
       {
-          newColor = new Color(0.85f + ((float)(challengeScore - colorDelta) / 10000f), newColor.g, newColor.b);
+          newColor = new Color(0.85f + (challengeScore - colorDelta) / 10000f, newColor.g, newColor.b);
           if (newColor.r >= 1f)
           {
               colorDelta = challengeScore;
@@ -1919,7 +1919,7 @@ public class Controller : MonoBehaviour {
       }
       if (greenUp)
       {
-          newColor = new Color(newColor.r, 0.85f + ((float)(challengeScore - colorDelta) / 10000f), newColor.b);
+          newColor = new Color(newColor.r, 0.85f + (challengeScore - colorDelta) / 10000f, newColor.b);
           if (newColor.g >= 1f)
           {
               colorDelta = challengeScore;
@@ -1929,7 +1929,7 @@ public class Controller : MonoBehaviour {
       }
       if (blueUp)
       {
-          newColor = new Color(newColor.r, newColor.g, 0.85f + ((float)(challengeScore - colorDelta) / 10000f));
+          newColor = new Color(newColor.r, newColor.g, 0.85f + (challengeScore - colorDelta) / 10000f);
           if (newColor.b >= 1f)
           {
               colorDelta = challengeScore;
@@ -2516,8 +2516,7 @@ public class Controller : MonoBehaviour {
         }
         deathPieces[ii].transform.localScale = new Vector3(objSize, objSize, 1);
         deathPieces[ii].transform.position = player.transform.position + new Vector3(tempX * delX / 2, tempY * delY / 2, 0);
-        Color tempColor = whatIsPlayerColor();
-        deathPieces[ii].GetComponent<DeathPieceController>().setPositions(deathPieces[ii].transform.position + new Vector3(tempX * delX * Random.Range(10, 50), tempY * delY * Random.Range(10, 50), 0), tempColor);
+        deathPieces[ii].GetComponent<DeathPieceController>().setPositions(deathPieces[ii].transform.position + new Vector3(tempX * delX * Random.Range(10, 50), tempY * delY * Random.Range(10, 50), 0), whatIsPlayerColor());
     }
 
       firstDeathTimer = true;
@@ -2676,7 +2675,7 @@ public class Controller : MonoBehaviour {
       }
       // The continue cost is the price the panel shows: 15 coins per full 10 points of the score
       // with its bonus points, and 50 below 10 points. Example: 1234 points give 123 × 15 = 1845.
-      int costToContinue = ((int)((challengeScore + bonusScore) / 10));
+      int costToContinue = (challengeScore + bonusScore) / 10;
       costToContinue *= 15;
       if (costToContinue == 0)
           costToContinue = 50;
@@ -3129,8 +3128,8 @@ public class Controller : MonoBehaviour {
   private int bonusScore;
 
   /// <summary>
-  /// Bonus points are kept apart from distance points. The display and the banked money add them,
-  /// but the in-run record check and the continue cost do not.
+  /// Bonus points are kept apart from distance points. The display, the continue cost and the
+  /// banked money add them, but the in-run record check does not.
   /// </summary>
   public void addBonusScore(int score) {
     bonusScore += score;
