@@ -3076,7 +3076,7 @@ public class Controller : MonoBehaviour {
   }
   
   public void getSpecialStar() {
-    GameObject.FindGameObjectWithTag("Special").GetComponent<SpecialStarScript>().dis();
+    GameObject.FindGameObjectWithTag("Special").GetComponent<SpecialStarScript>().disappear();
     weGetSpecial = true;
     Debug.Log("GET SPECIAL STAR!");
   }

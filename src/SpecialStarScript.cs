@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Collectible star that pulses between scales 18 and 22 while it spins. After dis is called it
-/// spins faster, grows and fades out.
+/// Collectible star that pulses between scales 18 and 22 while it spins. After disappear is called
+/// it spins faster, grows and fades out.
 /// </summary>
 public class SpecialStarScript : MonoBehaviour
 {
@@ -83,7 +83,7 @@ public class SpecialStarScript : MonoBehaviour
     /// Stops all idle motion so only the fade runs. Disabling the collider keeps the star from
     /// being collected twice.
     /// </summary>
-    public void dis()
+    public void disappear()
     {
         startDissapearing = true;
         startScale = false;
