@@ -25,11 +25,11 @@ public class GravityBoard : MonoBehaviour {
 
 	private GameObject player;//указатель на игрока
 	/// <summary>
-	/// BoundX and BoundY are the low and high edges of the zone on the chosen axis, x for
-	/// Horizontal and y for Vertical, whatever their names say.
+	/// lowBound and highBound are the low and high edges of the zone on the chosen axis, x for
+	/// Horizontal and y for Vertical.
 	/// </summary>
-	private float BoundX;//левая граница тригера
-    private float BoundY;//правая границ тригера
+	private float lowBound;//левая граница тригера
+    private float highBound;//правая границ тригера
 
 	private float angleZ;//переменная угла для вращения опор
 	/// <summary>
@@ -62,14 +62,14 @@ public class GravityBoard : MonoBehaviour {
 		if (Horizontal)
 		{//то по оси x надо узнать: 
 			//левую границу 
-			BoundX = transform.position.x - GetComponent<Renderer>().bounds.size.x / 2;
+			lowBound = transform.position.x - GetComponent<Renderer>().bounds.size.x / 2;
 			//правую границу 
-			BoundY = transform.position.x + GetComponent<Renderer>().bounds.size.x / 2;
+			highBound = transform.position.x + GetComponent<Renderer>().bounds.size.x / 2;
 		}
 		if (Vertical){
 			// Example: a zone at y = 10 with rendered height 4 gives bounds [8, 12].
-			BoundX = transform.position.y - GetComponent<Renderer>().bounds.size.y / 2;
-			BoundY = transform.position.y + GetComponent<Renderer>().bounds.size.y / 2;
+			lowBound = transform.position.y - GetComponent<Renderer>().bounds.size.y / 2;
+			highBound = transform.position.y + GetComponent<Renderer>().bounds.size.y / 2;
 		}
 		//задаем углы и координаты для тросиков (разные для каждой стороны)
 		if (OnlyLeft) {
@@ -98,7 +98,7 @@ public class GravityBoard : MonoBehaviour {
 	}
 	
 	// Update is called once per frame
-	void Update () {;
+	void Update () {
 		//angleZ увеличиваем для вращения опор перед квадратом
 		angleZ += Force;
 		//если угол вращения опор слишком велик, то его надо обнулить
@@ -110,7 +110,7 @@ public class GravityBoard : MonoBehaviour {
 			if (Random.Range(0,1) == 0) {
 				//создаем новый спрайт пыли
 				//случайное размещение пыли по холсту
-				GameObject dust = Object.Instantiate (pyl) as GameObject;
+				GameObject dust = Object.Instantiate (pyl);
 				// Dust is parented to the board, so the ±40 limits below are in the board's local
 				// units.
 				dust.transform.SetParent(transform);
@@ -175,20 +175,20 @@ public class GravityBoard : MonoBehaviour {
 		if (Horizontal)
 		{//то по оси x надо узнать: 
 			//левую границу 
-			BoundX = transform.position.x - GetComponent<Renderer>().bounds.size.x / 2;
+			lowBound = transform.position.x - GetComponent<Renderer>().bounds.size.x / 2;
 			//правую границу 
-			BoundY = transform.position.x + GetComponent<Renderer>().bounds.size.x / 2;
+			highBound = transform.position.x + GetComponent<Renderer>().bounds.size.x / 2;
 		}
 
 		//если у нас по горизонтали
 		if (Horizontal)
 		{
 			//то проверяем попадает ли игрок в границы по оси x
-			Debug.Log ("Horizontal pl.x " + player.transform.position.x + " in [ "+BoundX+", "+ BoundY+"]");
+			Debug.Log ("Horizontal pl.x " + player.transform.position.x + " in [ "+lowBound+", "+ highBound+"]");
 			// Edges count as inside, because both comparisons are inclusive.
-			if ((player.transform.position.x >= BoundX) && (player.transform.position.x <= BoundY))
+			if ((player.transform.position.x >= lowBound) && (player.transform.position.x <= highBound))
 			{
-				Debug.Log ("player.transform.position.x >= BoundX) && (player.transform.position.x <= BoundY");
+				Debug.Log ("player.transform.position.x >= lowBound) && (player.transform.position.x <= highBound");
 				//в этот момент гравитация будет меняться 
 				if((OnlyTop && player.transform.position.y > transform.position.y) 
 				   || (OnlyBottom && player.transform.position.y < transform.position.y) 
@@ -226,9 +226,9 @@ public class GravityBoard : MonoBehaviour {
 		}
 		else//иначе по вертикали
 		{
-			// In the vertical case the y position is tested against the same BoundX and BoundY
+			// In the vertical case the y position is tested against the same lowBound and highBound
 			// fields, which were set from the y extent in Start.
-			if ((player.transform.position.y >= BoundX) && (player.transform.position.y <= BoundY))
+			if ((player.transform.position.y >= lowBound) && (player.transform.position.y <= highBound))
 			{
 				if (((OnlyRight && player.transform.position.x > transform.position.x) || (OnlyLeft && player.transform.position.x < transform.position.x) 
 				     || (OnlyRight && OnlyLeft)) && !setGravity){
