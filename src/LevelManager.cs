@@ -109,7 +109,7 @@ public class LevelManager : MonoBehaviour {
 			Debug.Log ("Создаем элемент");
 			// LevelText must be the level number as digits. It forms the PlayerPrefs keys, and
 			// int.Parse below fails on anything else.
-			GameObject newButton = Instantiate(levelButton) as GameObject;//делаем копию нашей кнопки, которую внизу настраиваем
+			GameObject newButton = Instantiate(levelButton);//делаем копию нашей кнопки, которую внизу настраиваем
 			newButton.transform.SetParent (Spacer , false);//класть в спейсер
 
 			//теперь настраваем внутренности кнопки уровня, что бы она была как надо
@@ -153,9 +153,9 @@ public class LevelManager : MonoBehaviour {
 
 	void SaveAll(){//запоминаем все уровни в плейерпрефсах
 		// Saves every object tagged LevelButton, including ones not made by this list.
-		foreach (GameObject LBut in GameObject.FindGameObjectsWithTag ("LevelButton")) {
-			LevelButton lbutscr = LBut.GetComponent<LevelButton>();
-			PlayerPrefs.SetInt("Level" + lbutscr.LevelText.text, lbutscr.unlocked);
+		foreach (GameObject buttonObject in GameObject.FindGameObjectsWithTag ("LevelButton")) {
+			LevelButton button = buttonObject.GetComponent<LevelButton>();
+			PlayerPrefs.SetInt("Level" + button.LevelText.text, button.unlocked);
 		}
 	}
 
