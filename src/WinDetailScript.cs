@@ -39,14 +39,14 @@ public class WinDetailScript : MonoBehaviour {
         // Fraction of the remaining distance covered each frame. The piece slows as it nears dest
         // and never reaches it exactly.
         speed = Random.Range(0.008f, 0.015f);
-        int shadowRandomer = Random.Range(1,6);
-        if (shadowRandomer == 1)
+        int spriteNumber = Random.Range(1,6);
+        if (spriteNumber == 1)
             GetComponent<SpriteRenderer>().sprite = rect;
-        else if (shadowRandomer == 2)
+        else if (spriteNumber == 2)
             GetComponent<SpriteRenderer>().sprite = star;
-        else if (shadowRandomer == 3)
+        else if (spriteNumber == 3)
             GetComponent<SpriteRenderer>().sprite = circle;
-        else if (shadowRandomer == 4)
+        else if (spriteNumber == 4)
             GetComponent<SpriteRenderer>().sprite = serp1;
         else
             GetComponent<SpriteRenderer>().sprite = serp2;
