@@ -46,7 +46,7 @@ public class ShopControllerScript : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        Assets.SimpleLocalization.LocalizationManager.Read(("Localization"));
+        Assets.SimpleLocalization.LocalizationManager.Read("Localization");
         switch (Application.systemLanguage)
         {
             case SystemLanguage.Russian:
@@ -97,7 +97,7 @@ public class ShopControllerScript : MonoBehaviour
             }
             else if (PlayerPrefs.GetString("View" + i.ToString()) == "Buyed")
             {
-                buttons[i - 1].GetComponentInChildren<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                buttons[i - 1].GetComponentInChildren<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                 prices[i - 1].text = "";
             }
             else
@@ -177,14 +177,14 @@ public class ShopControllerScript : MonoBehaviour
                     specialButtons[i].SetActive(false);
                 }
                 else
-                    specialButtons[i].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    specialButtons[i].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
             }
             i++;
         }
         // These cached labels are compared against button text in buttonClick to tell Buy from
         // Equip. They must come from the same Localize keys used to set the labels above.
-        buttonBuyText = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Buy"); ;
-        buttonEquipText = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+        buttonBuyText = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Buy");
+        buttonEquipText = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
 
         moneyText.text = PlayerPrefs.GetInt("Money").ToString();    //выводим деньги на сцену
 
@@ -334,12 +334,12 @@ public class ShopControllerScript : MonoBehaviour
                 }
                 else if (PlayerPrefs.GetInt("View") <= 80)
                 {
-                    starButtons[PlayerPrefs.GetInt("View") - 21].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    starButtons[PlayerPrefs.GetInt("View") - 21].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                     starButtons[PlayerPrefs.GetInt("View") - 21].SetActive(true);
                 }
                 else
                 {
-                    specialButtons[PlayerPrefs.GetInt("View") - 81].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    specialButtons[PlayerPrefs.GetInt("View") - 81].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                     specialButtons[PlayerPrefs.GetInt("View") - 81].SetActive(true);
                 }
                 // The new id is saved first, so the reads that follow already return the new
@@ -364,17 +364,17 @@ public class ShopControllerScript : MonoBehaviour
                 Debug.Log("Equip");
                 if (PlayerPrefs.GetInt("View") <= 20) //если текущая одежда была с денег, то включаем старую кнопку
                 {
-                    buttons[PlayerPrefs.GetInt("View") - 1].GetComponentInChildren<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    buttons[PlayerPrefs.GetInt("View") - 1].GetComponentInChildren<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                     buttons[PlayerPrefs.GetInt("View") - 1].SetActive(true);
                 }
                 else if (PlayerPrefs.GetInt("View") <= 80) // если текущая одежда была со звезд
                 {
-                    starButtons[PlayerPrefs.GetInt("View") - 21].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    starButtons[PlayerPrefs.GetInt("View") - 21].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                     starButtons[PlayerPrefs.GetInt("View") - 21].SetActive(true);
                 }
                 else
                 {
-                    specialButtons[PlayerPrefs.GetInt("View") - 81].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    specialButtons[PlayerPrefs.GetInt("View") - 81].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                     specialButtons[PlayerPrefs.GetInt("View") - 81].SetActive(true);
                 }
                 PlayerPrefs.SetInt("View", value);
@@ -395,17 +395,17 @@ public class ShopControllerScript : MonoBehaviour
                 Debug.Log("Equip");
                 if (PlayerPrefs.GetInt("View") <= 20)
                 {
-                    buttons[PlayerPrefs.GetInt("View") - 1].GetComponentInChildren<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    buttons[PlayerPrefs.GetInt("View") - 1].GetComponentInChildren<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                     buttons[PlayerPrefs.GetInt("View") - 1].SetActive(true);
                 }
                 else if (PlayerPrefs.GetInt("View") <= 80)
                 {
-                    starButtons[PlayerPrefs.GetInt("View") - 21].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    starButtons[PlayerPrefs.GetInt("View") - 21].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                     starButtons[PlayerPrefs.GetInt("View") - 21].SetActive(true);
                 }
                 else
                 {
-                    specialButtons[PlayerPrefs.GetInt("View") - 81].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip"); ;
+                    specialButtons[PlayerPrefs.GetInt("View") - 81].transform.Find("Text").GetComponent<Text>().text = Assets.SimpleLocalization.LocalizationManager.Localize("Shop.Equip");
                     specialButtons[PlayerPrefs.GetInt("View") - 81].SetActive(true);
                 }
                 PlayerPrefs.SetInt("View", value);
