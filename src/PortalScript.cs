@@ -5,24 +5,23 @@ public class PortalScript : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        GameObject Player;
-        Player = GameObject.FindGameObjectWithTag("Player");
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
 
         // Hands itself to the player's hook as entry or exit. If several portals share a flag, the
         // last one to start wins.
         if (iEnter)
         {
             // With no object tagged Player, nothing is registered.
-            if (Player)
+            if (player)
             {
-                Player.GetComponent<ThrowTheHook>().PortalEnter = gameObject;
+                player.GetComponent<ThrowTheHook>().PortalEnter = gameObject;
             }
         }
         else
         {
-            if (Player)
+            if (player)
             {
-                Player.GetComponent<ThrowTheHook>().PortalExit = gameObject;
+                player.GetComponent<ThrowTheHook>().PortalExit = gameObject;
             }
         } 
 	}
