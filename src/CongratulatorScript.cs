@@ -6,7 +6,7 @@ using UnityEngine;
 public class CongratulatorScript : MonoBehaviour
 {
     public GameObject star;
-    private GameObject[] go;
+    private GameObject[] stars;
     private int i;
     private int n;
     private bool stopAnimation;
@@ -15,13 +15,13 @@ public class CongratulatorScript : MonoBehaviour
     {
         n = 5;
         stopAnimation = false;
-        go = new GameObject[n];
+        stars = new GameObject[n];
         i = 0;
         while (i < n)
         {
-            go[i] = Instantiate(star);
+            stars[i] = Instantiate(star);
             // Start positions x = i*25-50, giving -50, -25, 0, 25 and 50 at y = -120.
-            go[i].transform.position = new Vector3((i * 25) - 50, -120, 0);
+            stars[i].transform.position = new Vector3((i * 25) - 50, -120, 0);
             i++;
         }
     }
@@ -36,7 +36,7 @@ public class CongratulatorScript : MonoBehaviour
             {
                 // Target x = (i-2)*50 spreads the stars from -100 to 100 at y = 0. The lerp factor
                 // Time.time/8 is clamped to 1, so it snaps after eight seconds of play.
-                go[i].transform.position = Vector3.Lerp(go[i].transform.position, new Vector3((i - 2) * 50, 0, 0), Time.time / 8f);
+                stars[i].transform.position = Vector3.Lerp(stars[i].transform.position, new Vector3((i - 2) * 50, 0, 0), Time.time / 8f);
                 i++;
             }
         }
