@@ -119,7 +119,7 @@ public class ContinuePanelScript : MonoBehaviour
         popup = true;
         // Costs 15 coins per full 10 points, using integer division. For example, a score of 47
         // gives 4*15 = 60. Scores below 10 give 0, which becomes 50.
-        int money = (challengeScore / 10);
+        int money = challengeScore / 10;
         money *= 15;
         if (money == 0)
             money = 50;

@@ -1476,10 +1476,8 @@ public class Controller : MonoBehaviour {
 
                   if (flyingBackgroundList.Count > 0)
                   {
-                      int delNum;
-                      int ii;
-                      ii = 0;
-                      delNum = -1;
+                      int ii = 0;
+                      int delNum = -1;
                       // Every object found at its finish point is hidden and destroyed, and all of
                       // them leave the list after the pass.
                       foreach (var go in flyingBackgroundList)
